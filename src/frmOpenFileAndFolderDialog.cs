@@ -164,7 +164,7 @@ namespace Enhanced_Copy
                     favIconList.Images.Add("DesktopComputer", swFileIcon.GetIconByID(15));
                     favIconList.Images.Add("Network", swFileIcon.GetIconByID(17));
                 }
-                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.Unknown)
+                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.UnknownLower)
                 {
                     favIconList.Images.Add("Favourites", swFileIcon.GetIconByID(43));
                     favIconList.Images.Add("Libraries", swFileIcon.GetIconByID(3));
@@ -196,7 +196,7 @@ namespace Enhanced_Copy
                 {
                     favIconList.Images.Add("Desktop", swFileIcon.GetIconByID(34));
                 }
-                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.Unknown)
+                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.UnknownLower)
                 {
                     favIconList.Images.Add("Desktop", swFileIcon.GetIconByID(34));
                 }
@@ -221,7 +221,7 @@ namespace Enhanced_Copy
                 {
                     favIconList.Images.Add("Documents", swFileIcon.GetIconByID(126));
                 }
-                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.Unknown)
+                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.UnknownLower)
                 {
                     favIconList.Images.Add("Documents", swFileIcon.GetIconByID(126));
                 }
@@ -243,7 +243,7 @@ namespace Enhanced_Copy
                 {
                     favIconList.Images.Add("Audio", swFileIcon.GetIconByID(128));
                 }
-                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.Unknown)
+                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.UnknownLower)
                 {
                     favIconList.Images.Add("Audio", swFileIcon.GetIconByID(128));
                 }
@@ -265,7 +265,7 @@ namespace Enhanced_Copy
                 {
                     favIconList.Images.Add("Pictures", swFileIcon.GetIconByID(127));
                 }
-                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.Unknown)
+                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.UnknownLower)
                 {
                     favIconList.Images.Add("Pictures", swFileIcon.GetIconByID(127));
                 }
@@ -287,7 +287,7 @@ namespace Enhanced_Copy
                 {
                     favIconList.Images.Add("Videos", swFileIcon.GetIconByID(127));
                 }
-                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.Unknown)
+                else if (swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.XP || swOSVersion.GetWindowsVersion() == swOSVersion.WindowsVersion.UnknownLower)
                 {
                     favIconList.Images.Add("Videos", swFileIcon.GetIconByID(129));
                 }
@@ -1093,6 +1093,7 @@ namespace Enhanced_Copy
                 if (value.Trim() != "" && Directory.Exists(value))
                 {
                     mCurrentDirectory = value;
+                    updateCurrentDirectoryTextBox();
                 }
                 else
                 {
@@ -1195,6 +1196,7 @@ namespace Enhanced_Copy
                     // rescanning, and the handler clears the flag itself.
                     mSuppressFilterChange = true;
                     cmbFilter.SelectedIndex = 0;
+                    mFilter = value;
                 }
                 else
                 {

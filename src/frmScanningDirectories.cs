@@ -25,9 +25,8 @@ namespace Enhanced_Copy {
 		/// <param name="sender">The object that raised the event.</param>
 		/// <param name="eFile">The last file scanned.</param>
 		public static void OnUpdateLastScan(object sender, string eFile) {
-			// The events are static, so every form built by the constructor stays subscribed, and
-			// one call from the scan reaches all of them. With no subscriber the call does
-			// nothing.
+			// The events are static, so one call from the scan reaches every form built by the
+			// constructor and not yet disposed. With no subscriber the call does nothing.
 			if (UpdateLastScan != null) {
 				UpdateLastScan(sender, eFile);
 			}
@@ -310,6 +309,8 @@ namespace Enhanced_Copy {
 			if (disposing && components != null) {
 				components.Dispose();
 			}
+			UpdateLastScan -= frmScanningDirectories_UpdateLastScan;
+			CompletedScanning -= frmScanningDirectories_CompletedScanning;
 			base.Dispose(disposing);
 		}
 
