@@ -14,7 +14,8 @@ namespace Enhanced_Copy.Tests
 {
     /// <summary>
     /// The tests share one registry and one display. The licence key's values are put back as
-    /// they were once the run ends.
+    /// they were once the run ends. Windows ask a closed port of this machine for updates unless
+    /// a test says otherwise.
     /// </summary>
     [CollectionDefinition("Program")]
     public class ProgramCollection : ICollectionFixture<LicenceFixture>
@@ -38,6 +39,7 @@ namespace Enhanced_Copy.Tests
                 }
             }
             TestSupport.startTrial();
+            swCurrentVersion.setWebAddress(TestSupport.NO_SERVER);
         }
 
         public void Dispose()
@@ -59,6 +61,7 @@ namespace Enhanced_Copy.Tests
     public static class TestSupport
     {
         public const String LICENCE_KEY = @"Software\Synodex\EnhancedCopy";
+        public const String NO_SERVER = "http://127.0.0.1:1/";
 
         /// <summary>
         /// Clears the licence key and marks a fresh install, as the installer does.
@@ -97,7 +100,7 @@ namespace Enhanced_Copy.Tests
         /// </summary>
         public static String stubsFolder()
         {
-            String tFolder = Path.GetDirectoryName(typeof(TestSupport).Assembly.Location);
+            String tFolder = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(tFolder, "stubs")))
             {
                 tFolder = Path.GetDirectoryName(tFolder);

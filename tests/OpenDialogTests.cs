@@ -1,0 +1,167 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Enhanced_Copy.Tests
+{
+    [Collection("Program")]
+    public class OpenDialogTests
+    {
+        /// <summary>
+        /// Calls one of the dialog's own event handlers, as the control would.
+        /// </summary>
+        private static void raise(frmOpenFileAndFolderDialog pDialog, String pHandler, object pSender, EventArgs pArgs)
+        {
+            typeof(frmOpenFileAndFolderDialog).GetMethod(pHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pDialog, new[] { pSender, pArgs });
+        }
+
+        /// <summary>
+        /// Goes to pFolder as a path typed in the path box and Enter.
+        /// </summary>
+        private static void typePath(frmOpenFileAndFolderDialog pDialog, String pFolder)
+        {
+            TextBox tPath = TestSupport.control<TextBox>(pDialog, "txtCurrentDirectory");
+            tPath.Text = pFolder;
+            raise(pDialog, "txtCurrentDirectory_KeyDown", tPath, new KeyEventArgs(Keys.Enter));
+        }
+
+        private static String[] selectAll(String pFolder, swFileAndFolderDialogMode pMode)
+        {
+            using (frmOpenFileAndFolderDialog tDialog = new frmOpenFileAndFolderDialog())
+            {
+                tDialog.SelectionMode = pMode;
+                tDialog.MultiSelect = true;
+                tDialog.Filter = "Text|*.txt";
+                tDialog.CurrentDirectory = pFolder;
+                tDialog.Show();
+                tDialog.Refresh();
+                ListView tFiles = TestSupport.control<ListView>(tDialog, "lsFiles");
+                raise(tDialog, "lsFiles_KeyDown", tFiles, new KeyEventArgs(Keys.Control | Keys.A));
+                return tDialog.FileNames;
+            }
+        }
+
+        [Fact]
+        public void FilterTakesNamePatternPairsAndRefusesOthers()
+        {
+            using (frmOpenFileAndFolderDialog tDialog = new frmOpenFileAndFolderDialog())
+            {
+                tDialog.Filter = "Text|*.txt|All|*.*";
+                Assert.Equal("Text|*.txt|All|*.*", tDialog.Filter);
+                Assert.Equal(new[] { "Text (*.txt)", "All (*.*)" }, TestSupport.control<ComboBox>(tDialog, "cmbFilter").Items.Cast<String>());
+                Assert.Throws<Exception>(() => tDialog.Filter = "Text|*.txt|All");
+                Assert.Throws<Exception>(() => tDialog.Filter = "Text|txt");
+            }
+        }
+
+        [Fact]
+        public void FileNamesFollowTheSelectionModeAndTheFilter()
+        {
+            String tFolder = TestSupport.newFolder();
+            String tText = TestSupport.newFile(tFolder, "a.txt", "a");
+            TestSupport.newFile(tFolder, "b.log", "b");
+            String tSub = Path.Combine(tFolder, "sub");
+            Directory.CreateDirectory(tSub);
+
+            Assert.Equal(new[] { tText }, selectAll(tFolder, swFileAndFolderDialogMode.Files));
+            Assert.Equal(new[] { tSub }, selectAll(tFolder, swFileAndFolderDialogMode.Folders));
+            Assert.Equal(new[] { tSub, tText }, selectAll(tFolder, swFileAndFolderDialogMode.FilesAndFolders));
+            Assert.Equal(new[] { tSub }, selectAll(tSub, swFileAndFolderDialogMode.Folders));
+        }
+
+        [Fact]
+        public void AddTakesThePathsSelectedInTheDialog()
+        {
+            String tFolder = TestSupport.newFolder();
+            String tFile = TestSupport.newFile(tFolder, "a.txt", "a");
+            String tSub = Path.Combine(tFolder, "sub");
+            Directory.CreateDirectory(tSub);
+            String[] tState = null;
+            TestSupport.run(() => TestSupport.runMain(), delegate(Form pForm)
+            {
+                if (pForm is frmMainCopying)
+                {
+                    TestSupport.click(pForm, "btnAdd");
+                    TestSupport.waitFor(pForm, () => TestSupport.control<ListBox>(pForm, "lsSources").Items.Count == 2);
+                    tState = TestSupport.readAndClose(pForm);
+                }
+                else
+                {
+                    frmOpenFileAndFolderDialog tDialog = (frmOpenFileAndFolderDialog)pForm;
+                    TestSupport.onUi(tDialog, delegate
+                    {
+                        typePath(tDialog, tFolder);
+                        raise(tDialog, "lsFiles_KeyDown", TestSupport.control<ListView>(tDialog, "lsFiles"), new KeyEventArgs(Keys.Control | Keys.A));
+                        TestSupport.control<Button>(tDialog, "btnOpen").PerformClick();
+                    });
+                }
+            });
+            Assert.Equal(new[] { "", tSub, tFile }, tState);
+        }
+
+        [Fact]
+        public void BrowseStartsAtTheDestinationAndGivesTheFolderBeingViewed()
+        {
+            String tFirst = TestSupport.newFolder();
+            String tSecond = TestSupport.newFolder();
+            String tShown = null;
+            String[] tState = null;
+            TestSupport.run(() => TestSupport.runMain("-c", tFirst, "/tmp/a.txt"), delegate(Form pForm)
+            {
+                if (pForm is frmMainCopying)
+                {
+                    TestSupport.click(pForm, "btnBrowse");
+                    TestSupport.waitFor(pForm, () => TestSupport.control<TextBox>(pForm, "txtDestination").Text == tSecond);
+                    tState = TestSupport.readAndClose(pForm);
+                }
+                else
+                {
+                    frmOpenFileAndFolderDialog tDialog = (frmOpenFileAndFolderDialog)pForm;
+                    TestSupport.onUi(tDialog, delegate
+                    {
+                        tShown = TestSupport.control<TextBox>(tDialog, "txtCurrentDirectory").Text;
+                        typePath(tDialog, tSecond);
+                        TestSupport.control<Button>(tDialog, "btnOpen").PerformClick();
+                    });
+                }
+            });
+            Assert.Equal(tFirst, tShown);
+            Assert.Equal(new[] { tSecond, "/tmp/a.txt" }, tState);
+        }
+
+        [Fact]
+        public void RefreshListsServersAndADoubleClickListsAServersShares()
+        {
+            String tNetwork = TestSupport.newFolder();
+            foreach (String tShare in new[] { "alpha/docs", "alpha/public", "beta/media" })
+            {
+                Directory.CreateDirectory(Path.Combine(tNetwork, tShare));
+            }
+            Environment.SetEnvironmentVariable("ENHANCED_COPY_NETWORK", tNetwork);
+            try
+            {
+                using (frmOpenFileAndFolderDialog tDialog = new frmOpenFileAndFolderDialog())
+                {
+                    tDialog.Refresh();
+                    TreeView tTree = TestSupport.control<TreeView>(tDialog, "tvFavourites");
+                    TreeNode tNetworkNode = tTree.Nodes[3];
+                    Assert.Equal(new[] { "alpha", "beta" }, tNetworkNode.Nodes.Cast<TreeNode>().Select(tNode => tNode.Text));
+                    TreeNode tAlpha = tNetworkNode.Nodes[0];
+                    Assert.Equal(@"\\alpha", tAlpha.Tag);
+
+                    raise(tDialog, "tvFavourites_NodeMouseDoubleClick", tTree, new TreeNodeMouseClickEventArgs(tAlpha, MouseButtons.Left, 2, 0, 0));
+                    Assert.Equal(new[] { "docs", "public" }, tAlpha.Nodes.Cast<TreeNode>().Select(tNode => tNode.Text));
+                    ListView tFiles = TestSupport.control<ListView>(tDialog, "lsFiles");
+                    Assert.Equal(new[] { @"\\alpha\docs", @"\\alpha\public" }, tFiles.Items.Cast<ListViewItem>().Select(tItem => ((swOpenFileDirectory)tItem.Tag).mPath));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ENHANCED_COPY_NETWORK", null);
+            }
+        }
+    }
+}
