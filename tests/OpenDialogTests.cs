@@ -73,6 +73,47 @@ namespace Enhanced_Copy.Tests
         }
 
         [Fact]
+        public void NewFolderIgnoresABlankNameAndRefusesAnExistingOne()
+        {
+            String tFolder = TestSupport.newFolder();
+            Directory.CreateDirectory(Path.Combine(tFolder, "taken"));
+            using (frmOpenFileAndFolderDialog tDialog = new frmOpenFileAndFolderDialog())
+            {
+                tDialog.CurrentDirectory = tFolder;
+                tDialog.Show();
+                Func<String, String[]> tNewFolder = pName => TestSupport.run(() => raise(tDialog, "btnNewFolder_Click", tDialog, EventArgs.Empty), pInput => TestSupport.onUi(pInput, delegate
+                {
+                    TestSupport.control<TextBox>(pInput, "txtInput").Text = pName;
+                    TestSupport.control<Button>(pInput, "btnOK").PerformClick();
+                })).Where(tEntry => !tEntry.StartsWith("form: ")).ToArray();
+
+                Assert.Empty(tNewFolder(" "));
+                Assert.Equal(new[] { "Failed to Make Folder: A Directory or File With This Name Already Exists." }, tNewFolder("taken"));
+                Assert.Empty(tNewFolder("fresh"));
+                Assert.Equal(new[] { "fresh", "taken" }, Directory.GetDirectories(tFolder).Select(Path.GetFileName).OrderBy(tName => tName));
+                Assert.Equal(new[] { "fresh" }, TestSupport.control<ListView>(tDialog, "lsFiles").Items.Cast<ListViewItem>().Select(tItem => tItem.Text));
+            }
+        }
+
+        [Fact]
+        public void TypedPathMustExistAndBackAndForwardReturn()
+        {
+            String tFirst = TestSupport.newFolder();
+            String tSecond = TestSupport.newFolder();
+            using (frmOpenFileAndFolderDialog tDialog = new frmOpenFileAndFolderDialog())
+            {
+                tDialog.Show();
+                Assert.Contains("Directory Not Found: Directory Does Not Exist.", TestSupport.run(() => typePath(tDialog, Path.Combine(tFirst, "missing")), null));
+                typePath(tDialog, tFirst);
+                typePath(tDialog, tSecond);
+                TestSupport.control<Button>(tDialog, "btnBack").PerformClick();
+                Assert.Equal(tFirst, tDialog.CurrentDirectory);
+                TestSupport.control<Button>(tDialog, "btnForward").PerformClick();
+                Assert.Equal(tSecond, tDialog.CurrentDirectory);
+            }
+        }
+
+        [Fact]
         public void AddTakesThePathsSelectedInTheDialog()
         {
             String tFolder = TestSupport.newFolder();

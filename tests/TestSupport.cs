@@ -14,8 +14,8 @@ namespace Enhanced_Copy.Tests
 {
     /// <summary>
     /// The tests share one registry and one display. The licence key's values are put back as
-    /// they were once the run ends. Windows ask a closed port of this machine for updates unless
-    /// a test says otherwise.
+    /// they were once the run ends, and the test folders removed. Windows ask a closed port of
+    /// this machine for updates unless a test says otherwise.
     /// </summary>
     [CollectionDefinition("Program")]
     public class ProgramCollection : ICollectionFixture<LicenceFixture>
@@ -44,6 +44,10 @@ namespace Enhanced_Copy.Tests
 
         public void Dispose()
         {
+            foreach (String tFolder in TestSupport.mFolders)
+            {
+                Directory.Delete(tFolder, true);
+            }
             Registry.CurrentUser.DeleteSubKeyTree(TestSupport.LICENCE_KEY, false);
             if (mSaved.Count != 0)
             {
@@ -62,6 +66,7 @@ namespace Enhanced_Copy.Tests
     {
         public const String LICENCE_KEY = @"Software\Synodex\EnhancedCopy";
         public const String NO_SERVER = "http://127.0.0.1:1/";
+        public static List<String> mFolders = new List<String>();
 
         /// <summary>
         /// Clears the licence key and marks a fresh install, as the installer does.
@@ -84,6 +89,7 @@ namespace Enhanced_Copy.Tests
         {
             String tFolder = Path.Combine(Path.GetTempPath(), "ec-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(tFolder);
+            mFolders.Add(tFolder);
             return tFolder;
         }
 
