@@ -11,7 +11,7 @@ namespace Enhanced_Copy
     {
         public IntPtr hwndOwner;
         public IntPtr pidlRoot;
-        public string pszDisplayName;
+        public IntPtr pszDisplayName;
         public string lpszTitle;
         public uint ulFlags;
         public BrowseCallbackProc lpfn;

@@ -139,8 +139,8 @@ namespace Enhanced_Copy
             {
                 InitializeComponent();
 
-                // Copies the initial directory once, so assigning InitialDirectory later does not
-                // move CurrentDirectory.
+                // Starts in the initial directory; assigning InitialDirectory later moves
+                // CurrentDirectory as well.
                 mCurrentDirectory = mInitialDirectory;
 
                 this.Resize += new EventHandler(frmOpenFileAndFolderDialog_Resize);
@@ -1056,8 +1056,8 @@ namespace Enhanced_Copy
         }
 
         /// <summary>
-        /// Must name an existing directory, otherwise an exception is thrown. It is copied to
-        /// CurrentDirectory only in the constructor.
+        /// Must name an existing directory, otherwise an exception is thrown. Setting it also
+        /// moves CurrentDirectory there, so the dialog starts in it.
         /// </summary>
         public string InitialDirectory
         {
@@ -1070,6 +1070,7 @@ namespace Enhanced_Copy
                 if (value.Trim() != "" && Directory.Exists(value))
                 {
                     mInitialDirectory = value;
+                    CurrentDirectory = value;
                 }
                 else
                 {
@@ -1533,8 +1534,9 @@ namespace Enhanced_Copy
                     int size = Marshal.SizeOf(typeof(swNetResource)) * MAX_NETWORK_RESOURCES_PER_REQUEST;
                     IntPtr buffer = Marshal.AllocHGlobal(size);
 
-                    // Keeps calling WNetEnumResource until it returns 259. Each pass reads only
-                    // the resourceCount entries that call wrote into the buffer.
+                    // Keeps calling WNetEnumResource while it succeeds: 259 means every entry was
+                    // read, and any other code is an error that wrote no entries. Each pass reads
+                    // only the resourceCount entries that call wrote into the buffer.
                     while (result.ToInt32() != 259)
                     {
                         result = WNetEnumResource(
@@ -1542,6 +1544,10 @@ namespace Enhanced_Copy
                             ref resourceCount,
                             buffer,
                             ref size);
+                        if (result.ToInt32() != 0)
+                        {
+                            break;
+                        }
                         // Entries sit back to back in the buffer, so ptr steps forward one
                         // structure size per entry.
                         IntPtr ptr = buffer;
@@ -1578,8 +1584,7 @@ namespace Enhanced_Copy
                         // buffer length before the next call.
                         size = Marshal.SizeOf(typeof(swNetResource)) * MAX_NETWORK_RESOURCES_PER_REQUEST;
                     }
-                    // The buffer is freed and the handle closed only after the loop has read every
-                    // batch.
+                    // The buffer is freed and the handle closed only after the loop has ended.
                     Marshal.FreeHGlobal(buffer);
                     WNetCloseEnum(enumHandler);
                     return true;
@@ -1634,6 +1639,10 @@ namespace Enhanced_Copy
                             ref resourceCount,
                             buffer,
                             ref size);
+                        if (result.ToInt32() != 0)
+                        {
+                            break;
+                        }
                         IntPtr ptr = buffer;
                         for (int i = 0; i < resourceCount; i++)
                         {

@@ -61,7 +61,11 @@ namespace Enhanced_Copy
                 return pInput.PadRight(pTargetLength, PAD_CHARACTER);
             }
             // Uses START_CHARACTERS as the head length. A target smaller than START_CHARACTERS
-            // makes the Substring arguments invalid and it throws.
+            // keeps only the head, as the other overload does.
+            if (pTargetLength < START_CHARACTERS)
+            {
+                return pInput.Substring(0, pTargetLength) + "...";
+            }
             return pInput.Substring(0, START_CHARACTERS) + "..." + pInput.Substring(pInput.Length - pTargetLength + START_CHARACTERS, (pTargetLength - START_CHARACTERS));
 
         }

@@ -60,6 +60,9 @@ namespace Enhanced_Copy
         [DllImport("shell32.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
         static extern IntPtr GetFileNameFromBrowse(IntPtr pHandle, out string pFilePath, uint pFilePathSize, string WorkingDir, string DefExt, string Filters, string pTitle);
 
+        [DllImport("shell32.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+        static extern bool SHGetPathFromIDList(IntPtr pIDList, StringBuilder pPath);
+
         #endregion
 
         #region Private Variables
@@ -125,9 +128,10 @@ namespace Enhanced_Copy
         }
 
         /// <summary>
-        /// Initiate Dialog
+        /// Initiate Dialog. Returns the path of the file or folder chosen, or null when the dialog
+        /// is cancelled.
         /// </summary>
-        public void ShowDialog()
+        public string ShowDialog()
         {
 
             string path;
@@ -143,18 +147,16 @@ namespace Enhanced_Copy
 
             bInfo.hwndOwner = mWindowHandle;
 
-            StringBuilder sbFolder = new StringBuilder(256);
-            // This buffer is allocated but never assigned to the BrowseInfo or freed, so each call
-            // leaves 256 bytes of unmanaged memory allocated.
-            IntPtr pDisplayName = Marshal.AllocHGlobal(256);
+            // Both buffers hold MAX_PATH (260) characters, as the shell writes up to that many.
+            StringBuilder sbFolder = new StringBuilder(260);
+            IntPtr pDisplayName = Marshal.AllocHGlobal(260 * Marshal.SystemDefaultCharSize);
             IntPtr pidlStartingPath = IntPtr.Zero;
 
             // A zero root makes the desktop the top of the browse tree.
             bInfo.pidlRoot = IntPtr.Zero;  // Before xp, you had to pass an PIDL_PARENT
 
-            // pszDisplayName is filled in by the dialog with the display name of the selection;
-            // the starting path given here does not set where browsing begins.
-            bInfo.pszDisplayName = mStartingPath;           // name of the starting folder
+            // pszDisplayName is filled in by the dialog with the display name of the selection.
+            bInfo.pszDisplayName = pDisplayName;
 
             bInfo.lpszTitle = mTitle;
 
@@ -170,9 +172,16 @@ namespace Enhanced_Copy
 
             bInfo.iImage = 0; // index to system image list
             
-            // The returned item ID list is discarded, so the caller gets no selected path from
-            // ShowDialog.
-            SHBrowseForFolder(ref bInfo);
+            // The shell allocates the returned item ID list, which is zero when cancelled.
+            IntPtr tSelected = SHBrowseForFolder(ref bInfo);
+            Marshal.FreeHGlobal(pDisplayName);
+            if (tSelected == IntPtr.Zero)
+            {
+                return null;
+            }
+            SHGetPathFromIDList(tSelected, sbFolder);
+            Marshal.FreeCoTaskMem(tSelected);
+            return sbFolder.ToString();
 
         } // dlg  
 

@@ -74,7 +74,12 @@ namespace Enhanced_Copy
         public static string cleanLocalWindows(String pPath)
         {
             // One pass halves each run, so "\\\\\\\\" (four backslashes) becomes two, not one.
-            // This also collapses the leading pair of a UNC path.
+            // A path that starts with "\\\\" keeps its first backslash out of the pass, so the
+            // leading pair of a UNC path stays.
+            if (pPath.StartsWith("\\\\"))
+            {
+                return "\\" + pPath.Substring(1).Replace("\\\\", "\\");
+            }
             return pPath.Replace("\\\\","\\");
         }
 

@@ -2,7 +2,9 @@
  * Stand-in for the Windows Mpr.dll (network enumeration), for running under Mono on Linux.
  * The folder named by the environment variable ENHANCED_COPY_NETWORK stands for the network:
  * each subfolder is a server (\\name), each of its subfolders a share (\\name\share). With the
- * variable unset the network is empty. Strings are UTF-8, as Mono marshals CharSet.Auto.
+ * variable unset the network is empty. A folder that is missing stands for a network or server
+ * that cannot be reached: its enumeration opens, and then fails with ERROR_BAD_NETPATH. Strings
+ * are UTF-8, as Mono marshals CharSet.Auto.
  */
 #include <dirent.h>
 #include <stdio.h>
@@ -11,6 +13,7 @@
 #include <sys/stat.h>
 
 #define NO_ERROR 0
+#define ERROR_BAD_NETPATH 53
 #define ERROR_MORE_DATA 234
 #define ERROR_NO_MORE_ITEMS 259
 #define ERROR_NOT_CONTAINER 1207
@@ -36,6 +39,7 @@ typedef struct {
     char **names;
     int count;
     int next;
+    long error;
     unsigned int displayType;
     unsigned int usage;
 } ENUMERATION;
@@ -80,6 +84,7 @@ long WNetOpenEnum(unsigned int scope, unsigned int type, unsigned int usage, NET
 
     DIR *directory = opendir(folder);
     if (directory == NULL) {
+        enumeration->error = ERROR_BAD_NETPATH;
         return NO_ERROR;
     }
     struct dirent *entry;
@@ -116,6 +121,9 @@ long WNetEnumResource(void *handle, int *count, void *buffer, int *size)
     unsigned int wanted = (unsigned int)*count;
     unsigned int written = 0;
 
+    if (enumeration->error != NO_ERROR) {
+        return enumeration->error;
+    }
     if (enumeration->next >= enumeration->count) {
         *count = 0;
         return ERROR_NO_MORE_ITEMS;

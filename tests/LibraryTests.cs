@@ -22,8 +22,8 @@ namespace Enhanced_Copy.Tests
         [Fact]
         public void PathConvertAndCleanRules()
         {
-            Assert.Equal(@"\a\b", swPathCombine.convertToLocalWindowsAndClean("//a//b"));
-            Assert.Equal(@"\\", swPathCombine.cleanLocalWindows(@"\\\\"));
+            Assert.Equal(@"\\a\b", swPathCombine.convertToLocalWindowsAndClean("//a//b"));
+            Assert.Equal(@"\a\\b", swPathCombine.cleanLocalWindows(@"\a\\\\b"));
             Assert.Equal(@"\a", swPathCombine.addLocalWindowsLeadingSlash("/a"));
             Assert.Equal(@"\a", swPathCombine.addLocalWindowsLeadingSlash("a"));
             Assert.Equal("/a/b", swPathCombine.convertToRemoteAndClean(@"\\a\\b"));
@@ -53,7 +53,7 @@ namespace Enhanced_Copy.Tests
             Assert.Equal("abcd", swAutoFitString.FitString("abcd", 1, 4));
             Assert.Equal("", swAutoFitString.FitString("ab", 1, -1));
             Assert.Equal("abcd...ghij", swAutoFitString.FitString("abcdefghij", 8));
-            Assert.Throws<ArgumentOutOfRangeException>(() => swAutoFitString.FitString("abcdefghij", 2));
+            Assert.Equal("ab...", swAutoFitString.FitString("abcdefghij", 2));
         }
 
         [Fact]
@@ -67,9 +67,18 @@ namespace Enhanced_Copy.Tests
         }
 
         [Fact]
-        public void ShellBrowseDialogReturns()
+        public void ShellBrowseDialogReturnsTheChosenPathOrNullWhenCancelled()
         {
-            new swOpenFileAndFolderDialog(IntPtr.Zero).ShowDialog();
+            Assert.Null(new swOpenFileAndFolderDialog(IntPtr.Zero).ShowDialog());
+            Environment.SetEnvironmentVariable("ENHANCED_COPY_BROWSE", "/tmp/chosen");
+            try
+            {
+                Assert.Equal("/tmp/chosen", new swOpenFileAndFolderDialog(IntPtr.Zero).ShowDialog());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ENHANCED_COPY_BROWSE", null);
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -70,6 +71,20 @@ namespace Enhanced_Copy.Tests
             Assert.Equal(new[] { tSub }, selectAll(tFolder, swFileAndFolderDialogMode.Folders));
             Assert.Equal(new[] { tSub, tText }, selectAll(tFolder, swFileAndFolderDialogMode.FilesAndFolders));
             Assert.Equal(new[] { tSub }, selectAll(tSub, swFileAndFolderDialogMode.Folders));
+        }
+
+        [Fact]
+        public void InitialDirectorySetAfterConstructionIsListed()
+        {
+            String tFolder = TestSupport.newFolder();
+            TestSupport.newFile(tFolder, "a.txt", "a");
+            using (frmOpenFileAndFolderDialog tDialog = new frmOpenFileAndFolderDialog())
+            {
+                tDialog.InitialDirectory = tFolder;
+                tDialog.Show();
+                tDialog.Refresh();
+                Assert.Equal(new[] { "a.txt" }, TestSupport.control<ListView>(tDialog, "lsFiles").Items.Cast<ListViewItem>().Select(tItem => tItem.Text));
+            }
         }
 
         [Fact]
@@ -203,6 +218,46 @@ namespace Enhanced_Copy.Tests
             {
                 Environment.SetEnvironmentVariable("ENHANCED_COPY_NETWORK", null);
             }
+        }
+
+        [Fact]
+        public void AnUnreachableServerOrNetworkEndsItsListingEmpty()
+        {
+            String tNetwork = TestSupport.newFolder();
+            Directory.CreateDirectory(Path.Combine(tNetwork, "alpha", "docs"));
+            int[] tCounts = null;
+            Exception tFailure = null;
+            // The dialog lives on a thread of its own, so a listing that never ends fails the test.
+            Thread tThread = new Thread(delegate()
+            {
+                try
+                {
+                    using (frmOpenFileAndFolderDialog tDialog = new frmOpenFileAndFolderDialog())
+                    {
+                        TreeView tTree = TestSupport.control<TreeView>(tDialog, "tvFavourites");
+                        Environment.SetEnvironmentVariable("ENHANCED_COPY_NETWORK", tNetwork);
+                        tDialog.Refresh();
+                        TreeNode tAlpha = tTree.Nodes[3].Nodes[0];
+                        Directory.Delete(Path.Combine(tNetwork, "alpha"), true);
+                        raise(tDialog, "tvFavourites_NodeMouseDoubleClick", tTree, new TreeNodeMouseClickEventArgs(tAlpha, MouseButtons.Left, 2, 0, 0));
+                        int tShares = tAlpha.Nodes.Count + TestSupport.control<ListView>(tDialog, "lsFiles").Items.Count;
+                        Environment.SetEnvironmentVariable("ENHANCED_COPY_NETWORK", Path.Combine(tNetwork, "missing"));
+                        tDialog.Refresh();
+                        tCounts = new[] { tShares, tTree.Nodes[3].Nodes.Count };
+                    }
+                }
+                catch (Exception ex)
+                {
+                    tFailure = ex;
+                }
+            });
+            tThread.IsBackground = true;
+            tThread.Start();
+            bool tEnded = tThread.Join(30000);
+            Environment.SetEnvironmentVariable("ENHANCED_COPY_NETWORK", null);
+            Assert.True(tEnded, "The network listing did not end.");
+            Assert.Null(tFailure);
+            Assert.Equal(new[] { 0, 0 }, tCounts);
         }
     }
 }
