@@ -103,11 +103,9 @@ namespace Enhanced_Copy
         private string mCurrentFilter = "";
         private string mTitle = "Open File or Folder";
         /// <summary>
-        /// Selection mode is stored as an int. By the checks in this file, 0 admits files only, 1
-        /// directories only, and 2 both. SelectionMode casts it to and from
-        /// swFileAndFolderDialogMode.
+        /// What the list admits: files only, directories only, or both.
         /// </summary>
-        private int mSelectionMode = 2;
+        private swFileAndFolderDialogMode mSelectionMode = swFileAndFolderDialogMode.FilesAndFolders;
         private bool mDirectoriesFirst = true;
         private bool mCheckFileExists = true;
         private bool mCheckPathExists = true;
@@ -814,14 +812,14 @@ namespace Enhanced_Copy
                         swOpenFileDirectory sfd = (swOpenFileDirectory)item.Tag;
                         if (sfd.mDirectory == false)
                         {
-                            if (mSelectionMode == 2 || mSelectionMode == 0)
+                            if (mSelectionMode == swFileAndFolderDialogMode.FilesAndFolders || mSelectionMode == swFileAndFolderDialogMode.Files)
                             {
                                 sb.Append("\"" + item.Text + "\" ");
                             }
                         }
                         else
                         {
-                            if (mSelectionMode == 2 || mSelectionMode == 1)
+                            if (mSelectionMode == swFileAndFolderDialogMode.FilesAndFolders || mSelectionMode == swFileAndFolderDialogMode.Folders)
                             {
                                 sb.Append("\"" + item.Text + "\" ");
                             }
@@ -1035,11 +1033,11 @@ namespace Enhanced_Copy
         {
             get
             {
-                return (swFileAndFolderDialogMode)mSelectionMode;
+                return mSelectionMode;
             }
             set
             {
-                mSelectionMode = (int)value;
+                mSelectionMode = value;
             }
         }
 
@@ -1229,7 +1227,7 @@ namespace Enhanced_Copy
                                 swOpenFileDirectory sfd = (swOpenFileDirectory)item.Tag;
                                 if (sfd.mDirectory == false)
                                 {
-                                    if (mSelectionMode == 2 || mSelectionMode == 0)
+                                    if (mSelectionMode == swFileAndFolderDialogMode.FilesAndFolders || mSelectionMode == swFileAndFolderDialogMode.Files)
                                     {
                                         if (mCheckFileExists && File.Exists(sfd.mPath))
                                         {
@@ -1243,7 +1241,7 @@ namespace Enhanced_Copy
                                 }
                                 else
                                 {
-                                    if (mSelectionMode == 2 || mSelectionMode == 1)
+                                    if (mSelectionMode == swFileAndFolderDialogMode.FilesAndFolders || mSelectionMode == swFileAndFolderDialogMode.Folders)
                                     {
                                         if (mCheckFileExists && Directory.Exists(sfd.mPath))
                                         {
@@ -1260,7 +1258,7 @@ namespace Enhanced_Copy
                     }
                     // In folder-only mode an empty selection yields the current directory, so Open
                     // with nothing selected picks the folder being viewed.
-                    if (mSelectionMode == 1 && s.Count == 0)
+                    if (mSelectionMode == swFileAndFolderDialogMode.Folders && s.Count == 0)
                     {
                         s.Add(mCurrentDirectory);
                     }
@@ -1390,11 +1388,11 @@ namespace Enhanced_Copy
                         DirectoryInfo dir = new DirectoryInfo(mCurrentDirectory);
 
                         // Directories are listed in every mode so the user can navigate. Files are
-                        // read only in modes 0 and 2, using the single pattern from the filter
-                        // box.
+                        // read only when files are admitted, using the single pattern from the
+                        // filter box.
                         DirectoryInfo[] directories = dir.GetDirectories();
                         FileInfo[] files = new FileInfo[0];
-                        if (mSelectionMode == 2 || mSelectionMode == 0)
+                        if (mSelectionMode == swFileAndFolderDialogMode.FilesAndFolders || mSelectionMode == swFileAndFolderDialogMode.Files)
                         {
                             files = dir.GetFiles(mCurrentFilter);
                         }
