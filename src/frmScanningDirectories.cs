@@ -49,7 +49,7 @@ namespace Enhanced_Copy {
 					//if the name of the file to update the display we should update it
 					lblLastFile.Text = swAutoFitString.FitString(eFile, 10, 70);
 				}
-			} catch (System.Threading.ThreadAbortException abort) {
+			} catch (System.Threading.ThreadAbortException) {
 				// The runtime rethrows ThreadAbortException when this catch ends. Recording a
 				// finished, cancelled state first makes a later ShowDialog return Cancel without
 				// showing the form.
@@ -114,7 +114,7 @@ namespace Enhanced_Copy {
 						DialogResult = DialogResult.Cancel;
 					}
 				}
-			} catch (System.Threading.ThreadAbortException abort) {
+			} catch (System.Threading.ThreadAbortException) {
 				mFinished = true;
 				mLastResult = DialogResult.Cancel;
 				DialogResult = DialogResult.Cancel;
@@ -152,7 +152,7 @@ namespace Enhanced_Copy {
 
 				//start the progress bar
 				tsBusy.Start();
-			} catch (System.Threading.ThreadAbortException abort) {
+			} catch (System.Threading.ThreadAbortException) {
 				mFinished = true;
 				mLastResult = DialogResult.Cancel;
 				DialogResult = DialogResult.Cancel;
@@ -226,7 +226,7 @@ namespace Enhanced_Copy {
 
 				//finilize the message and set the text
 				lblBusy.Text = message;
-			} catch (System.Threading.ThreadAbortException abort) {
+			} catch (System.Threading.ThreadAbortException) {
 				mFinished = true;
 				mLastResult = DialogResult.Cancel;
 				DialogResult = DialogResult.Cancel;
