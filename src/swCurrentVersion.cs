@@ -234,8 +234,6 @@ namespace Enhanced_Copy
                       lock (mLock)
                       {
                           tSearchVersion = retrieveToken(mOpenTokenVersion, mCloseTokenVersion, tResponseFromServer);
-                          // This result is not used; only the version decides the outcome.
-                          retrieveToken(mOpenTokenUpdateURL, mCloseTokenUpdateURL, tResponseFromServer);
                       }
                       System.Diagnostics.Debug.Print("Found Version: " + tSearchVersion);
 
