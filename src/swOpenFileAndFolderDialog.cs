@@ -149,14 +149,13 @@ namespace Enhanced_Copy
 
             // Both buffers hold MAX_PATH (260) characters, as the shell writes up to that many.
             StringBuilder sbFolder = new StringBuilder(260);
-            IntPtr pDisplayName = Marshal.AllocHGlobal(260 * Marshal.SystemDefaultCharSize);
-            IntPtr pidlStartingPath = IntPtr.Zero;
+            IntPtr tDisplayName = Marshal.AllocHGlobal(260 * Marshal.SystemDefaultCharSize);
 
             // A zero root makes the desktop the top of the browse tree.
             bInfo.pidlRoot = IntPtr.Zero;  // Before xp, you had to pass an PIDL_PARENT
 
             // pszDisplayName is filled in by the dialog with the display name of the selection.
-            bInfo.pszDisplayName = pDisplayName;
+            bInfo.pszDisplayName = tDisplayName;
 
             bInfo.lpszTitle = mTitle;
 
@@ -174,7 +173,7 @@ namespace Enhanced_Copy
             
             // The shell allocates the returned item ID list, which is zero when cancelled.
             IntPtr tSelected = SHBrowseForFolder(ref bInfo);
-            Marshal.FreeHGlobal(pDisplayName);
+            Marshal.FreeHGlobal(tDisplayName);
             if (tSelected == IntPtr.Zero)
             {
                 return null;
