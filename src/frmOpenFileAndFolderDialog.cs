@@ -1513,7 +1513,7 @@ namespace Enhanced_Copy
                     tvFavourites.Nodes[3].Nodes.Clear();
                 }
 
-                IntPtr enumHandler;
+                IntPtr enumHandle;
                 // Only containers of disk resources are requested here. Shares are listed
                 // separately by scanNetworkShares.
                 IntPtr result = WNetOpenEnum(
@@ -1521,7 +1521,7 @@ namespace Enhanced_Copy
                         (uint)RESOURCE_TYPE.RESOURCETYPE_DISK,
                         (uint)RESOURCE_USAGE.RESOURCEUSAGE_CONTAINER,
                         pResource,
-                        out enumHandler);
+                        out enumHandle);
 
                 if (result.ToInt32() == 0)
                 {
@@ -1538,7 +1538,7 @@ namespace Enhanced_Copy
                     while (result.ToInt32() != 259)
                     {
                         result = WNetEnumResource(
-                            enumHandler,
+                            enumHandle,
                             ref resourceCount,
                             buffer,
                             ref size);
@@ -1584,7 +1584,7 @@ namespace Enhanced_Copy
                     }
                     // The buffer is freed and the handle closed only after the loop has ended.
                     Marshal.FreeHGlobal(buffer);
-                    WNetCloseEnum(enumHandler);
+                    WNetCloseEnum(enumHandle);
                     return true;
                 }
                 return false;
@@ -1614,7 +1614,7 @@ namespace Enhanced_Copy
                     pSelectedNode.Nodes.Clear();
                 }
 
-                IntPtr enumHandler;
+                IntPtr enumHandle;
                 // ATTACHED is used here instead of CONTAINER. This lists what sits directly under
                 // pResource, such as the shares of one server.
                 IntPtr result = WNetOpenEnum(
@@ -1622,7 +1622,7 @@ namespace Enhanced_Copy
                         (uint)RESOURCE_TYPE.RESOURCETYPE_DISK,
                         (uint)RESOURCE_USAGE.RESOURCEUSAGE_ATTACHED,
                         pResource,
-                        out enumHandler);
+                        out enumHandle);
 
                 if (result.ToInt32() == 0)
                 {
@@ -1633,7 +1633,7 @@ namespace Enhanced_Copy
                     while (result.ToInt32() != 259)
                     {
                         result = WNetEnumResource(
-                            enumHandler,
+                            enumHandle,
                             ref resourceCount,
                             buffer,
                             ref size);
@@ -1686,7 +1686,7 @@ namespace Enhanced_Copy
                         size = Marshal.SizeOf(typeof(swNetResource)) * MAX_NETWORK_RESOURCES_PER_REQUEST;
                     }
                     Marshal.FreeHGlobal(buffer);
-                    WNetCloseEnum(enumHandler);
+                    WNetCloseEnum(enumHandle);
                 }
 
                 if (pSelectedNode != null)
