@@ -24,7 +24,7 @@ typedef struct {
     void *hIcon;
     int iIcon;
     unsigned int dwAttributes;
-    char szDisplayName[260];
+    char szDisplayName[MAX_PATH];
     char szTypeName[80];
 } SHFILEINFO;
 
